@@ -80,9 +80,10 @@ namespace UnityEngine
     public class Engine
     {
         /// <summary>
-        /// Game time between two frames: 1/64 s is exact in binary, so game time never drifts.
+        /// Game time between two frames: fine, so that a wait ends close to its time, and exact in
+        /// binary, so that game time never drifts.
         /// </summary>
-        public const double Step = 1.0 / 64;
+        public const double Step = 1.0 / 1024;
 
         readonly MonoBehaviour behaviour;
         internal int frame = -1;
