@@ -7,9 +7,9 @@ using Xunit;
 public class PrologueTests
 {
     // Plays the lines, each with Enter, as the start does, and gives the screen as one string.
-    static string Play(string session, float textSpeed = 0.05f)
+    static string Play(string session)
     {
-        var host = new Host(textSpeed);
+        var host = new Host(0.05f);
         foreach (var line in session.Split('|')) host.Enter(line);
         return string.Join(" ", host.Screen());
     }
