@@ -96,6 +96,10 @@ public class PrologueController : MonoBehaviour
     private bool prologueComplete3p3 = false;
     private bool prologueComplete3p3p1 = false;
     private bool prologueComplete3p3p2 = false;
+    private bool prologueStarted1 = false;
+    private bool prologueStarted3p1 = false;
+    private bool prologueStarted3p2 = false;
+    private bool prologueStarted3p3 = false;
 
     /// <summary>
     /// Every text begins fully hidden and is shown later only by startTextScroll. The objects stay
@@ -165,18 +169,20 @@ public class PrologueController : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if (!prologueComplete1) StartCoroutine(prologueScripter1());
+        if (!prologueComplete1 && !prologueStarted1) StartCoroutine(prologueScripter1());
         if (!prologueComplete2 && prologueComplete1) StartCoroutine(prologueScripter2());
         // choiceOne selects which of the three branches follows stage 2. It stays 0 until a
-        // keyword is accepted, so none of these start before that.
-        if (!prologueComplete3p1 && prologueComplete2 && choiceOne == 1) StartCoroutine(prologueScripter3p1());
-        if (!prologueComplete3p1p1 && prologueComplete3p1) StartCoroutine(prologueScripter3p1p1());
-        if (!prologueComplete3p2 && prologueComplete2 && choiceOne == 2) StartCoroutine(prologueScripter3p2());
-        if (!prologueComplete3p2p1 && prologueComplete3p2) StartCoroutine(prologueScripter3p2p1());
-        if (!prologueComplete3p2p2 && prologueComplete3p2p1) StartCoroutine(prologueScripter3p2p2());
-        if (!prologueComplete3p3 && prologueComplete2 && choiceOne == 3) StartCoroutine(prologueScripter3p3());
-        if (!prologueComplete3p3p1 && prologueComplete3p3) StartCoroutine(prologueScripter3p3p1());
-        if (!prologueComplete3p3p2 && prologueComplete3p3p1) StartCoroutine(prologueScripter3p3p2());
+        // keyword is accepted, so none of these start before that. The later choices work the same
+        // way: a stage that takes a keyword starts only while its pick is still 0, and a stage that
+        // follows a choice only after the pick that leads to it.
+        if (!prologueComplete3p1 && prologueComplete2 && choiceOne == 1 && !prologueStarted3p1) StartCoroutine(prologueScripter3p1());
+        if (!prologueComplete3p1p1 && prologueComplete3p1 && choiceOnePointOne == 0) StartCoroutine(prologueScripter3p1p1());
+        if (!prologueComplete3p2 && prologueComplete2 && choiceOne == 2 && !prologueStarted3p2) StartCoroutine(prologueScripter3p2());
+        if (!prologueComplete3p2p1 && prologueComplete3p2 && choiceOnePointTwo == 0) StartCoroutine(prologueScripter3p2p1());
+        if (!prologueComplete3p2p2 && prologueComplete3p2p1 && choiceOnePointTwo == 2) StartCoroutine(prologueScripter3p2p2());
+        if (!prologueComplete3p3 && prologueComplete2 && choiceOne == 3 && !prologueStarted3p3) StartCoroutine(prologueScripter3p3());
+        if (!prologueComplete3p3p1 && prologueComplete3p3 && choiceOnePointThree == 0) StartCoroutine(prologueScripter3p3p1());
+        if (!prologueComplete3p3p2 && prologueComplete3p3p1 && choiceOnePointThree == 2 && choiceOnePointOne == 0) StartCoroutine(prologueScripter3p3p2());
     }
 
     /// <summary>
@@ -186,6 +192,7 @@ public class PrologueController : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Return))
         {
+            prologueStarted1 = true;
             StartCoroutine(startTextScroll(line1));
             yield return new WaitForSeconds(3.75f);
             StartCoroutine(startTextScroll(choice1));
@@ -249,6 +256,7 @@ public class PrologueController : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Return))
         {
+            prologueStarted3p1 = true;
             StartCoroutine(startTextScroll(line1p1));
             yield return new WaitForSeconds(2.5f);
             StartCoroutine(startTextScroll(choice1p1));
@@ -302,6 +310,7 @@ public class PrologueController : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Return))
         {
+            prologueStarted3p2 = true;
             yield return new WaitForSeconds(2f);
             StartCoroutine(startTextScroll(line2p1));
             yield return new WaitForSeconds(2.5f);
@@ -332,8 +341,6 @@ public class PrologueController : MonoBehaviour
             StartCoroutine(startTextScroll(line2p1p3));
             yield return new WaitForSeconds(4f);
             StartCoroutine(startTextScroll(terminated3));
-            // This flag is also set on the "eliminate" path, so prologueScripter3p2p2 begins
-            // polling for "shot" after ending 3 as well.
             prologueComplete3p2p1 = true;
         }
         else if (checkChoice(inputField, "back"))
@@ -393,6 +400,7 @@ public class PrologueController : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Return))
         {
+            prologueStarted3p3 = true;
             yield return new WaitForSeconds(2f);
             StartCoroutine(startTextScroll(line3p1));
             yield return new WaitForSeconds(2.5f);
@@ -421,8 +429,6 @@ public class PrologueController : MonoBehaviour
             StartCoroutine(startTextScroll(line3p1p2));
             yield return new WaitForSeconds(3f);
             StartCoroutine(startTextScroll(terminated5));
-            // This flag is set on both paths, so prologueScripter3p3p2 starts polling after ending
-            // 5 too.
             prologueComplete3p3p1 = true;
         }
         else if (checkChoice(inputField, "deeper"))
@@ -454,6 +460,8 @@ public class PrologueController : MonoBehaviour
             choiceOnePointOne = 1;
             ALTchoice1p1.maxVisibleCharacters = 0;
             ALTchoice1p2.maxVisibleCharacters = 0;
+            StartCoroutine(startTextScroll(ALTchoice1p1Text));
+            yield return new WaitForSeconds(1f);
             // Clears the narration of branch 3 so that only the final lines stay visible.
             line1.maxVisibleCharacters = 0;
             choice3Text.maxVisibleCharacters = 0;

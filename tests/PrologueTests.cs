@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -6,11 +7,19 @@ using Xunit;
 
 public class PrologueTests
 {
-    // Plays the lines, each with Enter, as the start does, and gives the screen as one string.
+    // Plays the lines, each with Enter, as the start does, and gives the screen as one string. A
+    // line written "line@seconds" is followed by that many seconds of play instead of play until idle.
     static string Play(string session)
     {
         var host = new Host(0.05f);
-        foreach (var line in session.Split('|')) host.Enter(line);
+        foreach (var line in session.Split('|'))
+        {
+            var parts = line.Split('@');
+            host.controller.inputField.text = parts[0];
+            host.engine.Frame(KeyCode.Return);
+            if (parts.Length == 1) host.engine.FramesUntilIdle();
+            else PlayUntil(host, host.engine.Time + double.Parse(parts[1], CultureInfo.InvariantCulture));
+        }
         return string.Join(" ", host.Screen());
     }
 
@@ -41,6 +50,7 @@ public class PrologueTests
     [InlineData("|DEEPER", "line1 choice1Text")]
     [InlineData("|Leave", "line1 choice2Text")]
     [InlineData("|hold", "line1 choice3Text")]
+    [InlineData("@3|@2|deeper", "line1 choice1Text")]
     public void FirstChoiceHidesTheOptionsAndScrollsItsReply(string session, string screen)
     {
         Assert.Equal(screen, Play(session));
@@ -75,6 +85,8 @@ public class PrologueTests
     [InlineData("|deeper|", "line1 choice1Text line1p1 choice1p1 choice1p2")]
     [InlineData("|deeper||shot", "line1 choice1Text line1p1 choice1p1Text line1p1p1 terminated1")]
     [InlineData("|deeper||wait", "line1 choice1Text line1p1 choice1p2Text line1p2p1 line1p2p2 terminated2")]
+    [InlineData("|deeper|@2|@1|shot", "line1 choice1Text line1p1 choice1p1Text line1p1p1 terminated1")]
+    [InlineData("|deeper||shot@1|wait", "line1 choice1Text line1p1 choice1p1Text line1p1p1 terminated1")]
     public void BranchOne(string session, string screen)
     {
         Assert.Equal(screen, Play(session));
@@ -85,6 +97,9 @@ public class PrologueTests
     [InlineData("|leave||eliminate", "line1 choice2Text line2p1 choice2p1Text line2p1p1 line2p1p2 line2p1p3 terminated3")]
     [InlineData("|leave||back", "line1 choice2Text line2p1 choice2p2Text line2p2 ALTline3p1 ALTchoice3p1")]
     [InlineData("|leave||back|shot", "ALTline3p1p2 terminated4")]
+    [InlineData("|leave|@4|@1|eliminate", "line1 choice2Text line2p1 choice2p1Text line2p1p1 line2p1p2 line2p1p3 terminated3")]
+    [InlineData("|leave||eliminate|shot", "line1 choice2Text line2p1 choice2p1Text line2p1p1 line2p1p2 line2p1p3 terminated3")]
+    [InlineData("|leave||eliminate@1|back", "line1 choice2Text line2p1 choice2p1Text line2p1p1 line2p1p2 line2p1p3 terminated3")]
     public void BranchTwo(string session, string screen)
     {
         Assert.Equal(screen, Play(session));
@@ -96,6 +111,11 @@ public class PrologueTests
     [InlineData("|hold||deeper", "line1 choice3Text line3p1 choice3p2Text ALTline1p1 ALTchoice1p1 ALTchoice1p2")]
     [InlineData("|hold||deeper|shot", "ALTline1p1p1 terminated6p1")]
     [InlineData("|hold||deeper|wait", "ALTline1p2p1 ALTline1p2p2 terminated6p2")]
+    [InlineData("|hold|@4|@1|shot", "line1 choice3Text line3p1 choice3p1Text line3p1p1 line3p1p2 terminated5")]
+    [InlineData("|hold||shot|wait", "line1 choice3Text line3p1 choice3p1Text line3p1p1 line3p1p2 terminated5")]
+    [InlineData("|hold||shot@1|deeper", "line1 choice3Text line3p1 choice3p1Text line3p1p1 line3p1p2 terminated5")]
+    [InlineData("|hold||deeper|shot@0.9", "line1 choice3Text line3p1 choice3p2Text ALTline1p1 ALTchoice1p1Text")]
+    [InlineData("|hold||deeper|shot@1|wait", "ALTline1p1p1 terminated6p1")]
     public void BranchThree(string session, string screen)
     {
         Assert.Equal(screen, Play(session));
