@@ -15,10 +15,14 @@ public class PrologueTests
         foreach (var line in session.Split('|'))
         {
             var parts = line.Split('@');
+            if (parts.Length == 1)
+            {
+                host.Enter(line);
+                continue;
+            }
             host.controller.inputField.text = parts[0];
             host.engine.Frame(KeyCode.Return);
-            if (parts.Length == 1) host.engine.FramesUntilIdle();
-            else PlayUntil(host, host.engine.Time + double.Parse(parts[1], CultureInfo.InvariantCulture));
+            PlayUntil(host, host.engine.Time + double.Parse(parts[1], CultureInfo.InvariantCulture));
         }
         return string.Join(" ", host.Screen());
     }
