@@ -538,8 +538,7 @@ public class PrologueController : MonoBehaviour
     /// </summary>
     bool checkChoice(InputField input, string choice)
     {
-        string test = input.text;
-        if (test.Equals(choice, System.StringComparison.OrdinalIgnoreCase) && Input.GetKeyDown(KeyCode.Return))
+        if (input.text.Equals(choice, StringComparison.OrdinalIgnoreCase) && Input.GetKeyDown(KeyCode.Return))
         {
             return true;
         }
